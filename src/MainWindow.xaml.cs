@@ -99,6 +99,7 @@ namespace TaltaLia.RingtoneInstaller
                 for(int i=0;i<files.Length;i++)
                 {
                     tones.Add(new Ringtone { FileName = files[i], FileContents = getFileContentsFromStream(manyfiles[i]) });
+                    manyfiles[i].Close();
                 }
                 
             }
